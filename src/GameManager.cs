@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.Advertisements;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using gs;
 
 /// <summary>
 /// Per-level setup, timer, win/fail checks, tutorial pop-ups, pause and the rewarded-video
@@ -415,6 +414,8 @@ public class GameManager : MonoBehaviour {
 					islevelCompleted = true;
 
 					LCCam (); 
+					Invoke ("LevelCompletedParty", 2f);
+					Invoke ("LevelCompleted", 5f);
 				}
 			}
 			if (revtime <= 10) {

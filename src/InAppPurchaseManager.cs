@@ -72,7 +72,7 @@ public class InAppPurchaseManager : MonoBehaviour
 			PlayerPrefs.SetInt ("LevelsUnlocked", 15);
 			levelselection.instance.checkLevelLocks ();
 		} else if (purchase.productId == allSkus[7]) {
-			for (int i = 0; i < 5; i++) {
+			for (int i = 1; i <= 5; i++) {
 				PlayerPrefs.SetInt ("CarStatus" + i, 1);
 			}
 			CarSelection.instance.UpdateTruck ();
@@ -133,7 +133,7 @@ public class InAppPurchaseManager : MonoBehaviour
 			PlayerPrefs.SetInt ("LevelsUnlocked", 15);
 			levelselection.instance.checkLevelLocks ();
 		} else if (purchase.productId == allSkus[7]) {
-			for (int i = 0; i < 5; i++) {
+			for (int i = 1; i <= 5; i++) {
 				PlayerPrefs.SetInt ("CarStatus" + i, 1);
 			}
 			CarSelection.instance.UpdateTruck ();

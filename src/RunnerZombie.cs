@@ -23,6 +23,7 @@ public class RunnerZombie : Enemy
         PZombieAnim = GetComponent<Animator>();
        targetpoints = GameObject.FindGameObjectsWithTag("TargetPoint");
         Player = targetpoints[Random.Range(0, targetpoints.Length)].transform;
+        StartCoroutine(navigation());
 
         if (PlayerPrefs.GetInt("DiffLevel") == 0)
         {

@@ -1,0 +1,13 @@
+public enum ZombieType
+{
+	HealthPZ,
+	DiffusePZ,
+	NitroPZ,
+	ShieldPZ,
+	TimePZ,
+	BlasterZ,
+	FireZ,
+	DeformZ,
+	NormalEnenmy,
+	RunnerZ
+}
