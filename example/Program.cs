@@ -71,8 +71,10 @@ public static class Program
 			for (int i = 0; i < frames && !Runtime.quit; i++)
 				Runtime.Step (seconds / frames);
 			break;
-		case "drive" when float.TryParse (arg, out float kmh) && Car ():
-			Car ().rigid.velocity = Car ().transform.forward * (kmh / 3.6f);
+		case "drive" when float.TryParse (arg, out float kmh):
+			var car = Car ();
+			if (car)
+				car.rigid.velocity = car.transform.forward * (kmh / 3.6f);
 			break;
 		case "hit":
 		case "enter":
@@ -134,11 +136,11 @@ public static class Program
 		var other = GameObject.Find (name ?? "");
 		var colliders = other ? Tree (other).SelectMany (o => o.GetComponents<Collider> ()).Where (c => c.enabled).ToList () : new List<Collider> ();
 		var with = colliders.FirstOrDefault (c => c.tag != "Untagged") ?? colliders.FirstOrDefault ();
-		if (!Car () || with == null) {
+		var car = Car ()?.gameObject;
+		if (with == null && car)
 			Console.WriteLine ("Nothing to " + how + ": " + name);
+		if (with == null || !car)
 			return;
-		}
-		var car = Car ().gameObject;
 		if (how == "hit") {
 			car.SendMessage ("OnCollisionEnter", new Collision (with.gameObject, with.transform.position));
 			with.gameObject.SendMessage ("OnCollisionEnter", new Collision (car, with.transform.position));
@@ -165,8 +167,8 @@ public static class Program
 
 	static T Add<T> (string name, GameObject parent = null) where T : Component => Obj (name, parent).AddComponent<T> ();
 
-	static GameObject[] Many (string name, int count, GameObject parent = null, bool active = true) =>
-		Enumerable.Range (1, count).Select (i => Obj (name + i, parent, active)).ToArray ();
+	static GameObject[] Many (string name, int count, GameObject parent = null) =>
+		Enumerable.Range (1, count).Select (i => Obj (name + i, parent)).ToArray ();
 
 	/// <summary>Fills each empty GameObject, Text, Image or Sprite field of the script with a placeholder.</summary>
 	static T Fill<T> (T script, GameObject parent = null, bool active = true) where T : Component
@@ -234,10 +236,11 @@ public static class Program
 		Fill (power, power.fillsetup);
 
 		var plane = Add<waypointscript> ("plane");
-		plane.wayPoints = new[] { (-60, 60, 0), (60, 60, 30), (60, -60, 0), (-60, -60, 330) }
-			.Select ((p, i) => Obj ("wayPoint" + (i + 1), plane.gameObject, true, p.Item1, p.Item2).transform).ToArray ();
-		foreach (var (w, i) in plane.wayPoints.Select ((w, i) => (w, i)))
-			w.rotation = Quaternion.Euler (0, 0, i == 1 ? 30 : i == 3 ? 330 : 0);
+		plane.wayPoints = new[] { (-60, 60, 0), (60, 60, 30), (60, -60, 0), (-60, -60, 330) }.Select ((p, i) => {
+			var w = Obj ("wayPoint" + (i + 1), plane.gameObject, true, p.Item1, p.Item2).transform;
+			w.rotation = Quaternion.Euler (0, 0, p.Item3);
+			return w;
+		}).ToArray ();
 		plane.transform.position = plane.wayPoints [0].position;
 		plane.Child = Obj ("planeModel", plane.gameObject);
 		plane.isLoop = true;
@@ -258,8 +261,8 @@ public static class Program
 			walker.gameObject.AddComponent<Collider> ();
 			Zombie<RunnerZombie> ("Runner" + i, 25, -10 * i).refPoints = refPoints;
 		}
-		foreach (var type in new[] { ZombieType.DeformZ, ZombieType.BlasterZ, ZombieType.FireZ })
-			Zombie<EnemyZombie> (type + "ombie", -12, -20).Ztype = type;
+		foreach (var (name, type) in new[] { ("DeformZombie", ZombieType.DeformZ), ("BlasterZombie", ZombieType.BlasterZ), ("FireZombie", ZombieType.FireZ) })
+			Zombie<EnemyZombie> (name, -12, -20).Ztype = type;
 		foreach (var type in new[] { ZombieType.HealthPZ, ZombieType.TimePZ, ZombieType.ShieldPZ, ZombieType.DiffusePZ, ZombieType.NitroPZ }) {
 			var pz = Zombie<PowerUpZombie> (type.ToString (), 20, 20, null, "PZombie");
 			pz.Ztype = type;
@@ -302,7 +305,7 @@ public static class Program
 		var zombie = o.AddComponent<T> ();
 		zombie.Ztype = typeof (T) == typeof (RunnerZombie) ? ZombieType.RunnerZ : ZombieType.NormalEnenmy;
 		zombie.maxHealth = 3;
-		var bar = Obj (name + "Health", o);
+		var bar = Obj (name + "Health", o, true, x, z);
 		bar.AddComponent<HealthLookCam> ();
 		typeof (T).GetField ("health")?.SetValue (zombie, bar);
 		var body = Obj (name + "Body", o, true, x, z);

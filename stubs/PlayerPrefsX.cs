@@ -3,5 +3,5 @@ using UnityEngine;
 
 public static class PlayerPrefsX
 {
-	public static void SetStringArray (string key, string[] stringArray) => PlayerPrefs.SetString (key, string.Join ("\n", stringArray));
+	public static void SetStringArray (string key, string[] stringArray) => PlayerPrefs.SetString (key, string.Join ("|", stringArray));
 }

@@ -54,7 +54,7 @@ public class JobTests : Play
 	[Fact]
 	public void J05_StoreGrantsOnlyWhatIsPaid ()
 	{
-		Assert.Equal ("1\n2\n3", PlayerPrefs.GetString (InAppPurchaseManager.pricesArrayKey));
+		Assert.Equal ("1|2|3", PlayerPrefs.GetString (InAppPurchaseManager.pricesArrayKey));
 		Type ("click Menu.Gostore\nclick Menu.buy3");
 		Assert.Equal (0, Pref ("totalcoins"));
 		GoogleIAB.paidByTest (InAppPurchaseManager.allSkus [2]);
