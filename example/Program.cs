@@ -112,7 +112,7 @@ public static class Program
 	static void Click (string target, string arg)
 	{
 		var parts = (target ?? "").Split ('.');
-		var type = typeof (Menu).Assembly.GetType (parts [0]);
+		var type = parts [0] == "" ? null : typeof (Menu).Assembly.GetType (parts [0]);
 		var method = parts.Length == 2 && type != null ? type.GetMethod (parts [1], BindingFlags.Public | BindingFlags.Instance) : null;
 		var script = type == null ? null : Runtime.sceneObjects.SelectMany (o => o.GetComponents<Component> ()).FirstOrDefault (type.IsInstanceOfType);
 		if (method == null || !script) {

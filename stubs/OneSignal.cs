@@ -20,5 +20,5 @@ public static class OneSignal
 		Debug.Log ("push tag " + key + "=" + value);
 	}
 
-	public static void Receive (string message, Dictionary<string, object> additionalData, bool isActive) => handler?.Invoke (message, additionalData, isActive);
+	public static void Receive (string message, Dictionary<string, object> additionalData, bool isActive) => Runtime.Raise (handler, message, additionalData, isActive);
 }
