@@ -104,7 +104,7 @@ public class CarSelection : MonoBehaviour {
 
     public void ShowCarSel()
     {
-        index = PlayerPrefs.GetInt("SelectedCar");
+        index = PlayerPrefs.GetInt("SelectedCar", 1);
         UpdateTruck();
     }
     public void  Next()

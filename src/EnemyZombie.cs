@@ -134,6 +134,8 @@ public class EnemyZombie : Enemy {
 
 	public void Rebirth ()
 	{
+		if (isdead)
+			return;
 		agent.speed = 2;
 		ZombieAnim.SetInteger ("Anim", 0);
 	}

@@ -386,7 +386,7 @@ public class GameManager : MonoBehaviour {
 			MyTime += Time.deltaTime;
 		
 		// check target Completion
-		if (levelTarget <= TargetCompleted) {
+		if (levelTarget <= TargetCompleted && islevelCompleted == false) {
 			LCCam ();
 			print ("levelCompleted");
 			islevelCompleted = true;
@@ -410,7 +410,7 @@ public class GameManager : MonoBehaviour {
 				if (isTragetFreeMode==false) {
 					print ("levelfail");
 					islevelFail = true;
-				} else {
+				} else if (islevelCompleted == false) {
 					islevelCompleted = true;
 
 					LCCam (); 
@@ -611,11 +611,12 @@ public class GameManager : MonoBehaviour {
 	}
 	public void ResumePage ()
 	{
-		Time.timeScale = 1;
+		Time.timeScale = targetPanel.activeInHierarchy ? 0 : 1;
 		PausePanel.SetActive (false);
 	}
 	public void HomePage ()
 	{
+		Time.timeScale = 1;
 		Application.LoadLevel ("Menu");
 		PlayerPrefs.SetString ("GoTOMenu", "Menu");
 	}

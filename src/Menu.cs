@@ -270,6 +270,7 @@ public class Menu : MonoBehaviour
 				Debug.Log("UnityAdsss="+result.ToString());
 				if(result.ToString()=="Finished"){
 					PlayerPrefs.SetInt("totalcoins",PlayerPrefs.GetInt("totalcoins")+100);
+					Totalcoins.text = PlayerPrefs.GetInt ("totalcoins").ToString ();
 					gameConfigs.mee.jarToast("Congratulations! 100 Cash added succesfully.");
 
 				}

@@ -34,6 +34,11 @@ public class PushNotificator : MonoBehaviour
         OneSignal.EnableInAppAlertNotification(false);
         GameConfigs2015.TesterEventIm += new GameConfigs2015.TesterIam(imtester);
     }
+
+    void OnDestroy()
+    {
+        GameConfigs2015.TesterEventIm -= new GameConfigs2015.TesterIam(imtester);
+    }
     #endregion
     void imtester(bool iam)
     {
@@ -130,7 +135,7 @@ public class PushNotificator : MonoBehaviour
             wklyNotificationID = PlayerPrefs.GetInt("wklyNotificationID");
         }
 
-        PlayerPrefs.GetInt("wklyNotificationID", wklyNotificationID);
+        PlayerPrefs.SetInt("wklyNotificationID", wklyNotificationID);
     }
     #endregion Local notifications
 }

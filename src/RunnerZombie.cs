@@ -164,6 +164,8 @@ public class RunnerZombie : Enemy
 
     public void Rebirth()
     {
+        if (isdead)
+            return;
 
         PZombieAnim.SetInteger("Anim", 3);
         if (PZombieAnim.GetInteger("Anim") == 3)

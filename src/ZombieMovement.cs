@@ -173,7 +173,7 @@ public class ZombieMovement : Enemy
         GetComponent<Collider>().enabled = true;
         isinComa = false;
         PZombieAnim.SetInteger("Anim", 0);
-        agent.speed = 2;
+        agent.speed = InitSpeed;
         Attcking = false;
     }
     IEnumerator checkAttack()

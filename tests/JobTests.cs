@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -13,6 +15,7 @@ public class JobTests : Play
 		Assert.True (Sees ("MenuCar1") && !Sees ("MenuCar2"));
 		Assert.Equal ("menu music", SoundManager.instance.Sources [0].clip.name);
 		Assert.True (Prime31.PlayGameServices.isSignedIn () && Advertisement.isInitialized);
+		Assert.Equal (1, Pref ("selectedPart"));
 	}
 
 	[Fact]
@@ -154,6 +157,9 @@ public class JobTests : Play
 		Assert.Equal (":\t\t50", Shown ("TargetTimeValue"));
 		Assert.True (Sees ("level2") && Sees ("PlayerCar1") && !Sees ("ingameHud"));
 		Assert.Equal (0, Time.timeScale);
+		Type ("key Escape\nkey Escape");
+		Assert.Equal (0, Time.timeScale);
+		Assert.True (Sees ("targetPanel") && !Sees ("PausePanel"));
 		Type ("click GameManager.CloseTargetPanel");
 		Assert.Equal ("00:50", Shown ("timertext"));
 		Assert.False (Sees ("targetPanel"));
@@ -188,7 +194,12 @@ public class JobTests : Play
 		ToLevel (1);
 		Type ("drive 30\nhit Zombie3");
 		Assert.Equal (2f / 3, At ("Zombie3Health").localScale.x, 3);
-		Type ("hit Zombie3\nhit Zombie3");
+		var log = new StringWriter ();
+		var error = Console.Error;
+		Console.SetError (log);
+		Type ("hit Zombie3\nhit Zombie3\nwait 1");
+		Console.SetError (error);
+		Assert.Single (log.ToString ().Split ('\n'), l => l.Trim () == "levelCompleted");
 		Assert.Equal ("1/1", Shown ("targetText"));
 		Assert.Equal ("500", Shown ("CoinsText"));
 		var orbit = At ("OrbitCam").position;
@@ -271,8 +282,9 @@ public class JobTests : Play
 		Assert.True (Sees ("cam2") && !Sees ("cam1"));
 		Type ("click GameManager.Replay");
 		Assert.True (Sees ("targetPanel") && Sees ("cam1"));
-		Type ("click GameManager.HomePage");
+		Type ("key Escape\nclick GameManager.HomePage");
 		Assert.True (Sees ("menuPage"));
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
