@@ -12,7 +12,7 @@ public class EnemyZombie : Enemy {
 	NavMeshAgent agent;
 	Animator ZombieAnim;
 	public bool isfollowpath;
-	Transform Player;
+	Transform target;
 	GameObject[] targetpoints;
 	public GameObject health;
 
@@ -26,7 +26,7 @@ public class EnemyZombie : Enemy {
 		targetpoints = GameObject.FindGameObjectsWithTag ("TargetPoint");
 		// Random first goal; navigation replaces it within a second. Needs at least one
 		// TargetPoint or this indexes an empty array.
-		Player = targetpoints [Random.Range (0, targetpoints.Length)].transform; 
+		target = targetpoints [Random.Range (0, targetpoints.Length)].transform; 
 	
 		StartCoroutine (checkAttack ());
 		StartCoroutine (navigation ());
@@ -64,11 +64,11 @@ public class EnemyZombie : Enemy {
 		while (true) {
 			if (isfollowpath == false) {
 				if (Vector3.Distance (transform.position, targetpoints [0].transform.position) > Vector3.Distance (transform.position, targetpoints [1].transform.position)) {
-					Player = targetpoints [1].transform;
+					target = targetpoints [1].transform;
 				} else {
-					Player = targetpoints [0].transform;
+					target = targetpoints [0].transform;
 				}
-				agent.destination = Player.position;
+				agent.destination = target.position;
 			}
 			yield return new WaitForSeconds (1f);
 		}
@@ -149,11 +149,11 @@ public class EnemyZombie : Enemy {
 		while (true) {
 			if (isdead == false) {
 				if (Attcking == true) {
-					Vector3 direction = GameObject.FindGameObjectWithTag ("Player").transform.position; //player real position
+					Vector3 playerpos = GameObject.FindGameObjectWithTag ("Player").transform.position;
 					// Flattened to the zombie's own height so it turns only around the vertical
 					// axis.
-					direction.y = transform.position.y;
-					transform.LookAt (direction);
+					playerpos.y = transform.position.y;
+					transform.LookAt (playerpos);
 					if (ZombieAnim.GetInteger ("Anim") != 1) {
 						if (GameManager.instance.islevelFail == false && GameManager.instance.islevelCompleted == false) {
 							// No attack animation starts once the level has failed or finished.
@@ -164,8 +164,8 @@ public class EnemyZombie : Enemy {
 						PlayerController.instance.health--;
 						if (Ztype == ZombieType.DeformZ) {
 							// Deform point is 2 units above the zombie.
-							Vector3 desperformposition = new Vector3 (transform.position.x, transform.position.y + 2, transform.position.z);
-							RCC_CarControllerV3.instance.DeformtEST (desperformposition, transform);
+							Vector3 deformPosition = new Vector3 (transform.position.x, transform.position.y + 2, transform.position.z);
+							RCC_CarControllerV3.instance.DeformtEST (deformPosition, transform);
 						}
 					}
 				} else {

@@ -9,8 +9,8 @@ public class RunnerZombie : Enemy
     Transform Goal;
     NavMeshAgent agent;
     public bool isfollowpath;
-    Animator PZombieAnim;
-    Transform Player;
+    Animator ZombieAnim;
+    Transform target;
     GameObject[] targetpoints;
     public GameObject health;
 
@@ -20,9 +20,9 @@ public class RunnerZombie : Enemy
         isfollowpath = true;
         Goal = refPoints[0];
         agent = GetComponent<NavMeshAgent>();
-        PZombieAnim = GetComponent<Animator>();
+        ZombieAnim = GetComponent<Animator>();
        targetpoints = GameObject.FindGameObjectsWithTag("TargetPoint");
-        Player = targetpoints[Random.Range(0, targetpoints.Length)].transform;
+        target = targetpoints[Random.Range(0, targetpoints.Length)].transform;
         StartCoroutine(navigation());
 
         if (PlayerPrefs.GetInt("DiffLevel") == 0)
@@ -68,13 +68,13 @@ public class RunnerZombie : Enemy
             
         }
         
-        if (Vector3.Distance(transform.position,Player.transform.position)<15)
+        if (Vector3.Distance(transform.position,target.transform.position)<15)
         {
             isfollowpath = false;
         
         }
 
-       else  if (Vector3.Distance(transform.position, Player.transform.position) > 30 && !isfollowpath)
+       else  if (Vector3.Distance(transform.position, target.transform.position) > 30 && !isfollowpath)
         {
             isfollowpath = true;
             Goal = refPoints[Random.Range(0, refPoints.Length)];
@@ -84,7 +84,7 @@ public class RunnerZombie : Enemy
             Vector3 refpos;
             for (int i = 0; i < refPoints.Length-1; i++)
             {
-                if (i>0 && Vector3.Distance(Player.transform.position, refPoints[i + 1].position) > Vector3.Distance(Player.transform.position, refPoints[i].position))
+                if (i>0 && Vector3.Distance(target.transform.position, refPoints[i + 1].position) > Vector3.Distance(target.transform.position, refPoints[i].position))
                 {
                     refpos = refPoints[i + 1].position;
                 }
@@ -101,13 +101,13 @@ public class RunnerZombie : Enemy
                 if (Vector3.Distance(transform.position, targetpoints[0].transform.position) > Vector3.Distance(transform.position, targetpoints[1].transform.position))
 
                 {
-                    Player = targetpoints[1].transform;
+                    target = targetpoints[1].transform;
                 }
                 else
                 {
-                    Player = targetpoints[0].transform;
+                    target = targetpoints[0].transform;
                 }
-                agent.destination = Player.position;
+                agent.destination = target.position;
             }
             yield return new WaitForSeconds(1f);
 
@@ -122,7 +122,7 @@ public class RunnerZombie : Enemy
     {
         isdead = true;
         agent.speed = 0f;
-        PZombieAnim.SetInteger("Anim", 2);
+        ZombieAnim.SetInteger("Anim", 2);
         print("dead annim played");
         if (!GameManager.instance.levelAlreadyPlayed)
         {
@@ -139,7 +139,7 @@ public class RunnerZombie : Enemy
     {
         print("collision");
         agent.speed = 0f;
-        PZombieAnim.SetInteger("Anim", 2);
+        ZombieAnim.SetInteger("Anim", 2);
 
         if (healthValue > 0 && RCC_CarControllerV3.instance.speed > 10)
         {
@@ -167,8 +167,8 @@ public class RunnerZombie : Enemy
         if (isdead)
             return;
 
-        PZombieAnim.SetInteger("Anim", 3);
-        if (PZombieAnim.GetInteger("Anim") == 3)
+        ZombieAnim.SetInteger("Anim", 3);
+        if (ZombieAnim.GetInteger("Anim") == 3)
         {
             agent.speed = 6;
         }

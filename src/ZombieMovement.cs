@@ -9,8 +9,8 @@ public class ZombieMovement : Enemy
     Transform Goal;
     NavMeshAgent agent;
     public bool isfollowpath;
-    Animator PZombieAnim;
-    Transform Player;
+    Animator ZombieAnim;
+    Transform target;
     GameObject[] targetpoints;
     public GameObject health;
     public Transform pathparent;
@@ -26,9 +26,9 @@ public class ZombieMovement : Enemy
         isfollowpath = true;
         Goal = refPoints[0];
         agent = GetComponent<NavMeshAgent>();
-        PZombieAnim = GetComponent<Animator>();
+        ZombieAnim = GetComponent<Animator>();
         targetpoints = GameObject.FindGameObjectsWithTag("TargetPoint");
-        Player = targetpoints[Random.Range(0, targetpoints.Length)].transform;
+        target = targetpoints[Random.Range(0, targetpoints.Length)].transform;
         StartCoroutine(checkAttack());
         StartCoroutine(navigation());
         InitSpeed = agent.speed;
@@ -73,13 +73,13 @@ public class ZombieMovement : Enemy
             agent.destination = Goal.position;
 
         }
-        if (Vector3.Distance(transform.position, Player.transform.position) < 10)
+        if (Vector3.Distance(transform.position, target.transform.position) < 10)
         {
             isfollowpath = false;
 
         }
 
-        else if (Vector3.Distance(transform.position, Player.transform.position) > 20 && !isfollowpath)
+        else if (Vector3.Distance(transform.position, target.transform.position) > 20 && !isfollowpath)
         {
             isfollowpath = true;
             Goal = refPoints[Random.Range(0, refPoints.Length)];
@@ -94,13 +94,13 @@ public class ZombieMovement : Enemy
                 if (Vector3.Distance(transform.position, targetpoints[0].transform.position) > Vector3.Distance(transform.position, targetpoints[1].transform.position))
 
                 {
-                    Player = targetpoints[1].transform;
+                    target = targetpoints[1].transform;
                 }
                 else
                 {
-                    Player = targetpoints[0].transform;
+                    target = targetpoints[0].transform;
                 }
-                agent.destination = Player.position;
+                agent.destination = target.position;
             }
             yield return new WaitForSeconds(1f);
 
@@ -123,7 +123,7 @@ public class ZombieMovement : Enemy
             GameManager.instance.Coins += 50;
         }
         agent.speed = 0f;
-        PZombieAnim.SetInteger("Anim", 2);
+        ZombieAnim.SetInteger("Anim", 2);
         print("dead annim played");
         Destroy(this.gameObject, 5f);
     }
@@ -132,7 +132,7 @@ public class ZombieMovement : Enemy
     {
         print("collision");
         agent.speed = 0f;
-        PZombieAnim.SetInteger("Anim", 2);
+        ZombieAnim.SetInteger("Anim", 2);
         GetComponent<Collider>().enabled = false;
         print("collider"+ GetComponent<Collider>().enabled);
         if (healthValue > 0 && RCC_CarControllerV3.instance.speed>10 && !isinComa)
@@ -172,7 +172,7 @@ public class ZombieMovement : Enemy
     {
         GetComponent<Collider>().enabled = true;
         isinComa = false;
-        PZombieAnim.SetInteger("Anim", 0);
+        ZombieAnim.SetInteger("Anim", 0);
         agent.speed = InitSpeed;
         Attcking = false;
     }
@@ -187,9 +187,9 @@ public class ZombieMovement : Enemy
                     Vector3 playerpos = GameObject.FindGameObjectWithTag("Player").transform.position;
                     playerpos.y = transform.position.y;
                     transform.LookAt(playerpos);
-                    if (PZombieAnim.GetInteger("Anim") != 1 && !GameManager.instance.islevelFail && !GameManager.instance.islevelCompleted && PZombieAnim.GetInteger("Anim") != 2)
+                    if (ZombieAnim.GetInteger("Anim") != 1 && !GameManager.instance.islevelFail && !GameManager.instance.islevelCompleted && ZombieAnim.GetInteger("Anim") != 2)
                     {
-                        PZombieAnim.SetInteger("Anim", 1);
+                        ZombieAnim.SetInteger("Anim", 1);
                     }
                     if (PlayerController.instance.health > 0 && RCC_CarControllerV3.instance.speed < 5 && !PlayerController.instance.isShieldEnabled && !GameManager.instance.popUpEnabled)
                     {
@@ -200,9 +200,9 @@ public class ZombieMovement : Enemy
                 }
                 else
                 {
-                    if (PZombieAnim.GetInteger("Anim") != 0 && PZombieAnim.GetInteger("Anim") != 2)
+                    if (ZombieAnim.GetInteger("Anim") != 0 && ZombieAnim.GetInteger("Anim") != 2)
                     {
-                        PZombieAnim.SetInteger("Anim", 0);
+                        ZombieAnim.SetInteger("Anim", 0);
                     }
                 }
             }
