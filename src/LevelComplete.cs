@@ -37,7 +37,7 @@ public class LevelComplete : MonoBehaviour
             PlayerPrefs.SetInt("LevelsUnlocked", PlayerPrefs.GetInt("LevelsUnlocked") + 1);
         }
 		GSConfig.CheckAchievments ();
-		Prime31.PlayGameServices.submitScore (GSConfig.LeaderBoardID, (long)PlayerPrefs.GetInt ("totalcoins"), "HighScore");
+		Prime31.PlayGameServices.submitScore (GSConfig.LeaderBoardID, PlayerPrefs.GetInt ("totalcoins"), "HighScore");
     }
     void LcAdd()
     {

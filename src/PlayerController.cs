@@ -66,9 +66,9 @@ public class PlayerController : MonoBehaviour
             if (enm.Ztype == ZombieType.HealthPZ)
             {
                 print("helathPowerUp");
-                GameObject a = Instantiate(Allparticles.instance.HealthPowerUpParticle, transform.position + new Vector3(0f, -0.5f, 0f), Quaternion.identity) as GameObject;
-                a.transform.parent = transform;
-                Destroy(a, 2f);
+                GameObject particle = Instantiate(Allparticles.instance.HealthPowerUpParticle, transform.position + new Vector3(0f, -0.5f, 0f), Quaternion.identity);
+                particle.transform.parent = transform;
+                Destroy(particle, 2f);
                 health = health+ 50;
                 print("health" + health);
             }
@@ -91,9 +91,9 @@ public class PlayerController : MonoBehaviour
             if (enm.Ztype == ZombieType.TimePZ)
             {
                 print("TimePZ");
-                GameObject a = Instantiate(Allparticles.instance.TimePowerUpParticle, transform.position + new Vector3(0f, -0.5f, 0f), Quaternion.identity) as GameObject;
-                a.transform.parent = transform;
-                Destroy(a, 2f);
+                GameObject particle = Instantiate(Allparticles.instance.TimePowerUpParticle, transform.position + new Vector3(0f, -0.5f, 0f), Quaternion.identity);
+                particle.transform.parent = transform;
+                Destroy(particle, 2f);
                 GameManager.instance.time_to_complete = GameManager.instance.time_to_complete + 60f;
             }
             collision.gameObject.GetComponent<Collider>().enabled = false;
@@ -121,7 +121,7 @@ public class PlayerController : MonoBehaviour
                 print("FireZ");
                 if (!isDiffuseEnable)
                 {
-                    GameObject a = Instantiate(Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity) as GameObject;
+                    Instantiate(Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
                     print("levelfail");
                 }
                 else
@@ -134,7 +134,7 @@ public class PlayerController : MonoBehaviour
 			   print("FireZ");
 			   if (!isDiffuseEnable)
 			   {
-				   GameObject a = Instantiate(Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity) as GameObject;
+				   Instantiate(Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
 				   print("levelfail");
 			   }
 			   else

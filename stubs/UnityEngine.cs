@@ -191,12 +191,12 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj, float t) => Runtime.Later (t, obj);
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			var copy = new GameObject (original.name + "(Clone)") { tag = ((GameObject)original).tag };
+			var copy = new GameObject (original.name + "(Clone)") { tag = (original as GameObject).tag };
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 
 		public static void DontDestroyOnLoad (Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
