@@ -74,24 +74,19 @@ public class PushNotificator : MonoBehaviour
         {
             if (additionalData.ContainsKey("coins"))
             {
-                int Getcoin = int.Parse(additionalData["coins"].ToString());
+                int coins = int.Parse(additionalData["coins"].ToString());
 
-                int t = PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
-                t = t + Getcoin;
-                PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, t);
+                PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable) + coins);
                 gameConfigs.mee.jarToast(additionalData["coins"].ToString() + " Coins added successfully..");
             }
             if (additionalData.ContainsKey("train"))
             {
-                int num1;
-                string sTrains1 = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString, "1000000000");
-                if (int.TryParse(additionalData["train"].ToString(), out num1) && num1 >= 0 && num1 < sTrains1.Length)
+                int train;
+                string sTrains = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString, "1000000000");
+                if (int.TryParse(additionalData["train"].ToString(), out train) && train >= 0 && train < sTrains.Length)
                 {
-                    string sIn1 = sTrains1.Remove(num1, 1);
-                    string sText1 = sIn1.Insert(num1, "1");
-                    PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, sText1);
-                    string str1 = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
-                    Debug.Log("trains push data " + str1);
+                    PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, sTrains.Remove(train, 1).Insert(train, "1"));
+                    Debug.Log("trains push data " + PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
                 }
             }
         }
@@ -106,10 +101,10 @@ public class PushNotificator : MonoBehaviour
 
 
     // Setting Notification Tag
-    public static void setPushTag(string keyyy, string valuee)
+    public static void setPushTag(string key, string value)
     {
 
-        OneSignal.SendTag(keyyy, valuee);
+        OneSignal.SendTag(key, value);
     }
     #region Local notifications
     public static void ShowLocalNotification(int seconds)
@@ -128,8 +123,8 @@ public class PushNotificator : MonoBehaviour
 
     public static void ShowwklylNotification(int seconds)
     {
-        int num1 = Random.Range(0, localNotifList.Length);
-        Debug.Log("----wklyNotification rnd::" + num1);
+        int rnd = Random.Range(0, localNotifList.Length);
+        Debug.Log("----wklyNotification rnd::" + rnd);
         if (PlayerPrefs.HasKey("wklyNotificationID"))
         {
             wklyNotificationID = PlayerPrefs.GetInt("wklyNotificationID");
