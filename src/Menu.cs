@@ -84,7 +84,7 @@ public class Menu : MonoBehaviour
 			WebViewExit.instance.ShowExit ();
 		}
 	}
-	void ShowSelectdCar()
+	void ShowSelectedCar()
 	{
 
 		for (int i = 0; i < cars.Length; i++)
@@ -96,7 +96,7 @@ public class Menu : MonoBehaviour
 	}
 	public void BackBtn()
 	{
-		ShowSelectdCar();
+		ShowSelectedCar();
 		if (settingPanel.activeInHierarchy)
 		{
 			settingPanel.SetActive(false);
